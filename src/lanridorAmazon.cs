@@ -91,6 +91,10 @@ public class lanridorAmazon : MonoBehaviour
             EasyAmazonAdsManager.ShowInterstitial(false);
             Debug.Log("Show interstetial");
         }
+        if (lanridorTest)
+        {
+            GUILayout.Window(0, CenterRect(new Rect(0, 0, Screen.width * 0.8f, Screen.height * 0.8f)), DoWindow, "Amazon Ads");
+        }
     }
     void SetMessage(string msg)
     {

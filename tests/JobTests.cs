@@ -68,6 +68,30 @@ public class JobTests
         Assert.Equal(new[] { "Size_320x50 BOTTOM_CENTER" }, EasyAmazonAdsManager.bannersShown);
     }
 
+    static string PressInWindow(string buttonText)
+    {
+        var log = CaptureLog();
+        EngineHost.Press(buttonText);
+        EngineHost.Frame(ExampleScene.FrameTime);
+        return log.ToString();
+    }
+
+    [Fact]
+    public void AmazonTestWindowButtons()
+    {
+        NewScene();
+        var amazon = (lanridorAmazon)ExampleScene.AdRoot("amazon");
+        amazon.lanridorTest = true;
+        ExampleScene.Run(0.1f);
+        Assert.Contains("Amazon Ads API ready", PressInWindow("Init"));
+        Assert.DoesNotContain("Interstitial failed to load", PressInWindow("Show cached interstitial"));
+        Assert.Contains("Interstitial successfully loaded", PressInWindow("Cache an interstitial"));
+        Assert.Contains("Interstitial dismissed", PressInWindow("Show cached interstitial"));
+        Assert.Equal(1, EasyAmazonAdsManager.interstitialsShown);
+        amazon.lanridorTest = false;
+        Assert.DoesNotContain("Amazon Ads API ready", PressInWindow("Init"));
+    }
+
     [Fact]
     public void AdsManagerPicksGoogleAndShowsFinalInterstitial()
     {
