@@ -34,7 +34,9 @@ public static class ExampleScene
             EngineHost.Frame(FrameTime);
         }
         Run(120);
-        GameObject.Find("GameManager").GetComponent<AdsManager>().ShowAds();
+        var manager = GameObject.Find("GameManager").GetComponent<AdsManager>();
+        Console.WriteLine("AdsManager chose \"" + manager.AdsType + "\"; final interstitial only if none was counted");
+        manager.ShowAds();
         Console.WriteLine("Bots under _SnakeBots:");
         foreach (Transform bot in GameObject.Find("_SnakeBots").transform)
         {

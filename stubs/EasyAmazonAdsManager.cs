@@ -18,7 +18,7 @@ public class AmazonAdProperties
 
 public static class EasyAmazonAdsManager
 {
-    public const string version = "stand-in 1.0";
+    const string version = "stand-in 1.0";
     public static AmazonBannerSize bannerSize;
     public static AmazonBannerPlacement bannerPlacement;
     public static int targetAge;
