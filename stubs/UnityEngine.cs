@@ -108,8 +108,6 @@ namespace UnityEngine
         Transform parent;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public int childCount { get { return children.Count; } }
-
         public Transform Find(string name)
         {
             return children.FirstOrDefault(c => c.gameObject.name == name);
