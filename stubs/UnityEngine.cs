@@ -360,7 +360,10 @@ namespace UnityEngine
                 script.started = true;
                 Call(script, "Start");
             }
-            scripts.Where(s => !s.destroyed).ToList().ForEach(s => Call(s, "Update"));
+            foreach (var script in scripts.Where(s => !s.destroyed))
+            {
+                Call(script, "Update");
+            }
             routines.Where(r => now >= r.wakeAt).ToList().ForEach(Advance);
             for (int pass = 0; pass < 2; pass++)
             {
