@@ -127,9 +127,9 @@ public class lanridorAmazon : MonoBehaviour
         // Sixteen rows share 80% of the screen height; at 1080 px each button is 54 px tall.
         var btnHeight = Screen.height * 0.8f / 16;
 
-        GUI.skin.button.fontSize = Mathf.RoundToInt(24);
-        GUI.skin.label.fontSize = Mathf.RoundToInt(24);
-        GUI.skin.toggle.fontSize = Mathf.RoundToInt(24);
+        GUI.skin.button.fontSize = 24;
+        GUI.skin.label.fontSize = 24;
+        GUI.skin.toggle.fontSize = 24;
 
         if (GUILayout.Button("Init", GUILayout.Height(btnHeight)))
         {

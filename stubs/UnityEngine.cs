@@ -228,14 +228,6 @@ namespace UnityEngine
         }
     }
 
-    public static class Mathf
-    {
-        public static int RoundToInt(float f)
-        {
-            return (int)Math.Round(f);
-        }
-    }
-
     public static class Time
     {
         public static float deltaTime { get; internal set; }
